@@ -290,6 +290,8 @@ public class LB_PanelLobbyController : MonoBehaviour
                     {
                         new_text += "\n== Is MAsTER ==";
                     }
+                    textConnectEstimateTime.text = new_text;
+                    textConnectEstimateTime.gameObject.SetActive(true);
 
 
                     text_FakeText.text = string.Format(GameMessage.PLAYER_FOUND, _numPlayer_found_fake, PvPGameConfig.PvP_current_gameMode.MaxPlayer);

@@ -60,7 +60,11 @@ public class ToHop
         {
             // Sentinel so the first chosen value starts at 1; results never include 0.
             a[0] = 0;
-            backtrack(1);
+            // C(n, 0) is one empty combination.
+            if (k == 0)
+                printResult();
+            else
+                backtrack(1);
         }
         else
             Debug.Log("Loi: khong thoa dieu kien 0<=k<=n ");

@@ -1,0 +1,5 @@
+public static class GameString
+{
+    public const string UPGRADE = "Upgrade";
+    public const string MAX = "Max";
+}

@@ -1,0 +1,7 @@
+public class PvPManager
+{
+    public enum PvPGameMode
+    {
+        PLAY, PLAY_SOLO, TRAINING, TUT
+    }
+}
