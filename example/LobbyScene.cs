@@ -57,6 +57,17 @@ public class LobbyScene
         return scene;
     }
 
+    /// <summary>
+    /// Runs the seconds as 0.1 s frames.
+    /// </summary>
+    public static void Run(double seconds)
+    {
+        for (int frames = (int)System.Math.Round(seconds * 10); frames > 0; frames--)
+        {
+            Engine.Step(0.1f);
+        }
+    }
+
     T Add<T>(string name) where T : Component
     {
         T component = Engine.Create<T>(name);

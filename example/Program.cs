@@ -30,10 +30,7 @@ public static class Program
             string[] words = line.Split(' ');
             if (words[0] == "wait")
             {
-                for (int frames = (int)Math.Round(double.Parse(words[1], CultureInfo.InvariantCulture) * 10); frames > 0; frames--)
-                {
-                    Engine.Step(0.1f);
-                }
+                LobbyScene.Run(double.Parse(words[1], CultureInfo.InvariantCulture));
             }
             else if (line == "player")
             {

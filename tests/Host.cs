@@ -1,7 +1,5 @@
-using System;
 using System.Reflection;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using Xunit;
 
 // The engine's state is static: tests run one at a time and each leaves nothing active behind.
@@ -19,14 +17,5 @@ static class Host
     {
         Object part = Field<Object>(target, name);
         return (part as GameObject ?? ((Component)part).gameObject).activeSelf;
-    }
-
-    /// <summary>Runs the seconds as 0.1 s frames.</summary>
-    public static void Run(double seconds)
-    {
-        for (int frames = (int)Math.Round(seconds * 10); frames > 0; frames--)
-        {
-            Engine.Step(0.1f);
-        }
     }
 }

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using static Host;
+using static LobbyScene;
 
 public class PanelTests
 {
