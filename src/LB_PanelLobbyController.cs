@@ -162,7 +162,7 @@ public class LB_PanelLobbyController : MonoBehaviour
 
             // Next change comes after 1 to 3 seconds.
             _temp_UpdateFakePlayerNumber = Random.Range(1, 4);
-            if ((PhotonNetwork.room != null || !PvPGameConfig.PvP_current_gameMode.AllowPlayer))
+            if (PhotonNetwork.room != null)
             {
                 int actual = PhotonNetwork.room.PlayerCount;
 
@@ -265,7 +265,7 @@ public class LB_PanelLobbyController : MonoBehaviour
                     
                     if (!useFakeNum)
                     {                                                       
-                        if ((PhotonNetwork.room != null || !PvPGameConfig.PvP_current_gameMode.AllowPlayer))
+                        if (PhotonNetwork.room != null)
                         {
                             _numPlayer_found = PhotonNetwork.room.PlayerCount;
                         }

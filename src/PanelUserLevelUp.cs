@@ -171,6 +171,7 @@ public class PanelUserLevelUp : MonoBehaviour
             {
                 SimplePool.Despawn(panelCards[i].gameObject);
             }
+            panelCards = null;
         }
     }
 }

@@ -163,9 +163,13 @@ public class LobbyTests : IDisposable
     [Fact]
     public void QuickTestsLoadTheMap()
     {
+        Click("buttonPlay");
         scene.lobby.Test_SoloTest();
         Assert.Equal("Training", PvPGameConfig.PvP_current_gameMode.GameModeName);
         Assert.Equal("PvP_Map1", SceneManager.GetActiveScene().name);
+        Run(0.1);
+        Assert.Null(PhotonNetwork.room);
+        Assert.Contains("Players found 1/1", Text("textConnectEstimateTime").text);
 
         SceneManager.LoadSceneAsync("Lobby");
         scene.lobby.Test_Tut();
