@@ -120,7 +120,7 @@ public class LB_PanelLobbyController : MonoBehaviour
 
         if(photonView == null)
         {
-            photonView = GetComponent<PhotonView>() as PhotonView;
+            photonView = GetComponent<PhotonView>();
         }
 
         buttonHero.onClick.AddListener(OnClickHero);
@@ -389,7 +389,7 @@ public class LB_PanelLobbyController : MonoBehaviour
         }
         // Not clamped, so EXP above maxEXP overfills the fraction. For example, 1200/1000 gives
         // 1.2.
-        imageLevelProcess.fillAmount = (float)heroEXP / (float)maxEXP;
+        imageLevelProcess.fillAmount = (float)heroEXP / maxEXP;
 
         buttonPlay.gameObject.SetActive(true);
         buttonCancel.gameObject.SetActive(false);
