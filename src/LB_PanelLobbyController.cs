@@ -106,12 +106,12 @@ public class LB_PanelLobbyController : MonoBehaviour
     private float online_Time_endSearch;
     private float _timeLeft;
 
-    private float _temp;
+    private float _timeElapsed;
 
     /// <summary>
     /// Countdown, in seconds, until the simulated count changes next.
     /// </summary>
-    private float _temp_UpdateFakePlayerNumber = MzU.StopValue;
+    private float _timeToUpdateFakePlayerNumber = MzU.StopValue;
 
 
     void Awake()
@@ -139,7 +139,7 @@ public class LB_PanelLobbyController : MonoBehaviour
 
         // The first simulated change comes 1 to 3 seconds after load. Random.Range with ints
         // leaves out the upper bound, so the value is 1 or 2.
-        _temp_UpdateFakePlayerNumber = Random.Range(1, 3);
+        _timeToUpdateFakePlayerNumber = Random.Range(1, 3);
     }
 
 
@@ -156,12 +156,12 @@ public class LB_PanelLobbyController : MonoBehaviour
             return;
         }
         _runFakePlayerShow = true;
-        if (MzU.ManualCountdown(ref _temp_UpdateFakePlayerNumber) == 1)
+        if (MzU.ManualCountdown(ref _timeToUpdateFakePlayerNumber) == 1)
         {
             int fake = _numPlayer_found_fake;
 
             // Next change comes after 1 to 3 seconds.
-            _temp_UpdateFakePlayerNumber = Random.Range(1, 4);
+            _timeToUpdateFakePlayerNumber = Random.Range(1, 4);
             if (PhotonNetwork.room != null)
             {
                 int actual = PhotonNetwork.room.PlayerCount;
@@ -215,12 +215,13 @@ public class LB_PanelLobbyController : MonoBehaviour
     }
 
     /// <summary>
-    /// _temp keeps running all the time and drives the dots on the connecting text. The search
-    /// logic runs only while online_Time_endSearch is positive, meaning a search is in progress.
+    /// _timeElapsed keeps running all the time and drives the dots on the connecting text. The
+    /// search logic runs only while online_Time_endSearch is positive, meaning a search is in
+    /// progress.
     /// </summary>
     void Update()
     {
-        _temp += Time.deltaTime;
+        _timeElapsed += Time.deltaTime;
 
         if (online_Time_endSearch > 0)
         {
@@ -279,7 +280,7 @@ public class LB_PanelLobbyController : MonoBehaviour
                         new_text += "\n " + GameMessage.TRY_TO_CONNECT;
 
                         // Shows one to three dots, moving on each second.
-                        for(int i = 0; i <= (int)_temp%3;i++)
+                        for(int i = 0; i <= (int)_timeElapsed%3;i++)
                         {
                             new_text += ".";
                         }
