@@ -28,14 +28,14 @@ public class ToHop
     }
     
     
-    void printResult()
+    void addResult()
     {   
-        ToHopOutPut output1 = new ToHopOutPut();
+        ToHopOutPut combination = new ToHopOutPut();
         for (int i = 1; i <= k; i++)
         {
-            output1.outputInner.Add(a[i]);
+            combination.outputInner.Add(a[i]);
         }
-        output.Add(output1);
+        output.Add(combination);
     }
 
     void backtrack(int i)
@@ -48,7 +48,7 @@ public class ToHop
             if (i == k)
             {
                 total += 1;
-                printResult();
+                addResult();
             }
             else
                 backtrack(i + 1);
@@ -62,7 +62,7 @@ public class ToHop
             a[0] = 0;
             // C(n, 0) is one empty combination.
             if (k == 0)
-                printResult();
+                addResult();
             else
                 backtrack(1);
         }
