@@ -40,8 +40,8 @@ public class PanelHeroLevelUp : MonoBehaviour
         var heroStat = GameDB.Instance.heroStatManager.GetHeroByID (heroID);
         var herodata = heroStat.GetHeroData (level, grade);
         var heroNextLevelData = heroStat.GetHeroData (level + 1, grade);
-        var ablilityData = heroStat.ability.GetAbilityData (level , grade);
-        var ablilityNextLevelData = heroStat.ability.GetAbilityData (level + 1, grade);
+        var abilityData = heroStat.ability.GetAbilityData (level , grade);
+        var abilityNextLevelData = heroStat.ability.GetAbilityData (level + 1, grade);
         imageHeroCurentLevel.sprite = heroStat.headIcon;
         imageHeroNextLevel.sprite = heroStat.headIcon;
         // Indexes imageStarNextLevel with the same i, so that array must be at least as long as
@@ -56,9 +56,9 @@ public class PanelHeroLevelUp : MonoBehaviour
         textNextLevel.text = (level + 1) + string.Empty;
         currentLevelHealth.text = herodata.Hp + string.Empty;
         // The damage figure comes from the hero's ability power, not from the hero data.
-        currentLevelDamage.text = ablilityData.power + string.Empty;
+        currentLevelDamage.text = abilityData.power + string.Empty;
         nextLevelHealth.text = heroNextLevelData.Hp + string.Empty;
-        nextLevelDamage.text = ablilityNextLevelData.power + string.Empty;
+        nextLevelDamage.text = abilityNextLevelData.power + string.Empty;
     }
     #endregion Public Functions 
     #region Private Functions
