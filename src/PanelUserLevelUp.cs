@@ -50,8 +50,7 @@ public class PanelUserLevelUp : MonoBehaviour
     {
         if (_instance == null)
         {
-            PopupManager popupManager = PopupManager.Instance;
-            _instance = Instantiate(popupManager.panelUserLevelUp);
+            _instance = Instantiate(PopupManager.Instance.panelUserLevelUp);
         }
         _instance.gameObject.SetActive(true);
         return _instance;
